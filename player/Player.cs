@@ -62,15 +62,17 @@ public static class Player
 	{
 		string[] words = line.TrimEnd('\r').Split(' ', 2);
 		string rest = words.Length > 1 ? words[1] : "";
-		string output;
+		string output = "";
 		double seconds;
 		switch (words[0])
 		{
 			case "click":
-				output = Click(rest);
-				break;
 			case "type":
-				output = Type(rest);
+				string error = words[0] == "click" ? Click(rest) : Type(rest);
+				if (error != null)
+				{
+					return error;
+				}
 				break;
 			case "wait":
 				if (!double.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0)
@@ -78,7 +80,6 @@ public static class Player
 					return "wait <seconds>";
 				}
 				Engine.Run(seconds);
-				output = "";
 				break;
 			case "show":
 				output = Show();
@@ -88,14 +89,11 @@ public static class Player
 			default:
 				return "No command " + words[0] + ": click <object>.<Method> [button], type <object>.<field> <text>, wait <seconds>, show";
 		}
-		if (output == null)
-		{
-			return "";
-		}
 		Engine.Frame();
 		return output;
 	}
 
+	/// <summary>Presses the button; null when done, else what was wrong.</summary>
 	static string Click(string rest)
 	{
 		string[] words = rest.Split(' ', 2);

@@ -26,7 +26,12 @@ sealed class Game : IDisposable
 	/// <summary>Carries out each command; returns what the last one said.</summary>
 	public string Do(params string[] commands)
 	{
-		return commands.Select(Player.Command).Last();
+		string said = "";
+		foreach (string command in commands)
+		{
+			said = Player.Command(command);
+		}
+		return said;
 	}
 
 	public T Get<T>() where T : MonoBehaviour
