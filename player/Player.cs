@@ -175,7 +175,7 @@ public static class Player
 				}
 				else if (value is Text && ((Text)value).text != "")
 				{
-					show.Append("  " + field.Name + ": " + ((Text)value).text + "\n");
+					show.Append("  " + field.Name + ": " + ((Text)value).text.TrimEnd('\n').Replace("\n", "\n    ") + "\n");
 				}
 				else if (value is Image && ((Image)value).sprite != null)
 				{

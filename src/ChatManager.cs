@@ -96,7 +96,22 @@ public class ChatManager : MonoBehaviour
 		else
 		{
 			options.SetActive(false);
+			// At the end of a conversation from the list, Jimin, Jungkook and Taehyung call back.
+			if(!fromContacts && (member == "Jimin" || member == "Jungkook" || member == "Taehyung"))
+			{
+				StartCoroutine(CallBack());
+			}
 		}
+	}
+	
+	/// <summary>
+	/// Leaving the chat before the call comes ends the wait with the scene.
+	/// </summary>
+	IEnumerator CallBack()
+	{
+		yield return new WaitForSeconds(3);
+		OnPhoneManager.memberName = member;
+		Application.LoadLevel("Phone Call");
 	}
 	
 	void Say(string speaker, string line)

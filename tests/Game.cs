@@ -69,6 +69,15 @@ sealed class Game : IDisposable
 		return this;
 	}
 
+	/// <summary>Picks option one until the chat offers no more options.</summary>
+	public void PlayToEnd()
+	{
+		for (int step = 0; step < 20 && Get<ChatManager>().options.activeSelf; step++)
+		{
+			Do("click ChatManager.OptionOneClick");
+		}
+	}
+
 	public void Dispose()
 	{
 		Directory.Delete(folder, true);
