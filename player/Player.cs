@@ -68,7 +68,15 @@ public static class Player
 		{
 			case "click":
 			case "type":
-				string error = words[0] == "click" ? Click(rest) : Type(rest);
+				string[] parts = rest.Split(' ', 2);
+				string member;
+				MonoBehaviour component = Component(parts[0], out member);
+				if (component == null)
+				{
+					return member;
+				}
+				string argument = parts.Length > 1 ? parts[1] : null;
+				string error = words[0] == "click" ? Click(component, member, argument) : Type(component, member, argument ?? "");
 				if (error != null)
 				{
 					return error;
@@ -93,17 +101,9 @@ public static class Player
 		return output;
 	}
 
-	/// <summary>Presses the button; null when done, else what was wrong.</summary>
-	static string Click(string rest)
+	/// <summary>Presses the button that calls the method; null when done, else what was wrong.</summary>
+	static string Click(MonoBehaviour component, string method, string button)
 	{
-		string[] words = rest.Split(' ', 2);
-		string error;
-		MonoBehaviour component = Component(words[0], out error);
-		if (component == null)
-		{
-			return error;
-		}
-		string method = words[0].Substring(words[0].IndexOf('.') + 1);
 		if (method == "RemoveAds")
 		{
 			return "RemoveAds is no button: the store calls it after a purchase, and this build's store answers unpaid.";
@@ -113,43 +113,36 @@ public static class Player
 		{
 			return Name(component) + " has no button " + method;
 		}
-		string button = words.Length > 1 ? words[1] : null;
 		EventSystem.current.currentSelectedGameObject = button == null ? null : GameObject.Find(button) ?? new GameObject(button);
 		Engine.Guard(() => info.Invoke(component, null));
 		return null;
 	}
 
-	static string Type(string rest)
+	/// <summary>Types into a text field; null when done, else what was wrong.</summary>
+	static string Type(MonoBehaviour component, string field, string text)
 	{
-		string[] words = rest.Split(' ', 2);
-		string error;
-		MonoBehaviour component = Component(words[0], out error);
-		if (component == null)
-		{
-			return error;
-		}
-		string field = words[0].Substring(words[0].IndexOf('.') + 1);
 		FieldInfo info = component.GetType().GetField(field, BindingFlags.Public | BindingFlags.Instance);
 		if (info == null || info.FieldType != typeof(Text))
 		{
 			return Name(component) + " has no text field " + field;
 		}
-		((Text)info.GetValue(component)).text = words.Length > 1 ? words[1] : "";
+		((Text)info.GetValue(component)).text = text;
 		return null;
 	}
 
-	/// <summary>The scene's component named before the dot of "object.member".</summary>
-	static MonoBehaviour Component(string target, out string error)
+	/// <summary>The scene's component named before the dot of "object.member", and the member after it; else null, and what was wrong.</summary>
+	static MonoBehaviour Component(string target, out string member)
 	{
 		int dot = target.IndexOf('.');
-		error = "Name it as <object>.<member>";
 		if (dot < 1)
 		{
+			member = "Name it as <object>.<member>";
 			return null;
 		}
 		string name = target.Substring(0, dot);
 		MonoBehaviour component = Engine.Components.Find(c => Name(c) == name);
-		error = "No object " + name + " in the scene " + Engine.SceneName + ": " + string.Join(", ", Engine.Components.Select(Name));
+		member = component != null ? target.Substring(dot + 1)
+			: "No object " + name + " in the scene " + Engine.SceneName + ": " + string.Join(", ", Engine.Components.Select(Name));
 		return component;
 	}
 

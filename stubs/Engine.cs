@@ -335,7 +335,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a script's method by name, public or not, if it has one.</summary>
-		public static void Call(object target, string method)
+		static void Call(object target, string method)
 		{
 			MethodInfo info = target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
 			if (info != null)
