@@ -43,12 +43,9 @@ public class ChatManager : MonoBehaviour
 			convo = MessageManager.currentConvo;
 			member = MessageManager.currentMember;
 			step = 1;
-		}
-		name.text = "☆ " + serializeData.memberNames[member];
-		if(!fromContacts)
-		{
 			Say(serializeData.memberNames[member], convo[0][0]);
 		}
+		name.text = "☆ " + serializeData.memberNames[member];
 		Offer();
 	}
 	
