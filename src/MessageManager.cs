@@ -476,7 +476,7 @@ public class MessageManager : MonoBehaviour {
 	
 	void SetPanels(){
 		
-		for(int i = 0;i < serializeData.conversations.Count; i++){
+		for(int i = 0;i < serializeData.conversations.Count && i < panelValues.Count; i++){
 			List<object> panel = panelValues.Values.ElementAt(i);
 			
 			string convoKey = serializeData.conversations[i];

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Assets.SimpleAndroidNotifications;
 using UnityEngine;
@@ -44,6 +45,36 @@ public class HomeTests
 			game.Edit(s => { s.appInstallTime = DateTime.Now.AddDays(-2); s.conversations.Clear(); });
 			Assert.Equal(new[] { "Yoongi", "Hoseok", "Jin", "Namjoon" }, game.Save().conversations);
 			Assert.True(game.Get<MessageManager>().panelFour.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void EightWaitingConversationsFillTheSevenPanelsAndTheEighthComesOnceOneIsOpened()
+	{
+		using (Game game = new Game().FirstRun("Hoseok"))
+		{
+			TextWriter console = Console.Out;
+			StringWriter written = new StringWriter();
+			Console.SetOut(written);
+			try
+			{
+				game.Edit(s => { s.appInstallTime = s.appInstallTime.AddMinutes(-400); s.messageTimes = s.messageTimes.Select(t => t.AddMinutes(-400)).ToList(); });
+				game.Do("wait 7");
+				MessageManager messages = game.Get<MessageManager>();
+				Assert.Equal(7, messages.panelValues.Keys.Count(panel => panel.activeSelf));
+				Assert.Equal("Messages (8)", messages.numberOfMessages.text);
+
+				string eighth = game.Save().conversations[7];
+				game.Do("click MessageManager.MessageClick panelOne", "click LoadHome.LoadNewScene", "wait 4");
+				messages = game.Get<MessageManager>();
+				Assert.Equal("Messages (7)", messages.numberOfMessages.text);
+				Assert.Equal(eighth, messages.panelValues[messages.panelSeven][3]);
+				Assert.Equal("", written.ToString());
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
 		}
 	}
 
