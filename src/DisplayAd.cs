@@ -10,6 +10,9 @@ public class DisplayAd : MonoBehaviour {
 	public void ShowAd(){
 		// Initialization runs on every call, before waiting for an ad.
 		Advertisement.Initialize (gameId, false);
+		// A wait left from an earlier call is dropped, so one ad follows however many calls came
+		// before it was ready.
+		StopAllCoroutines();
 		StartCoroutine(ShowWhenReady());		
 	}
 

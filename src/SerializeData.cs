@@ -27,6 +27,13 @@ public class SerializeData : MonoBehaviour
 	public Dictionary<string, string> memberNames = new Dictionary<string, string>();
 	public Dictionary<string, string> profilePhotos = new Dictionary<string, string>();
 	
+	// Unity wakes every script of a scene before it starts any, so the save is loaded before a
+	// Start reads it, whichever order the scene starts them in.
+	void Awake()
+	{
+		Load();
+	}
+	
 	public void Save() 
 	{
 		System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
@@ -67,8 +74,15 @@ public class SerializeData : MonoBehaviour
 			// binder.
 			bf.Binder = new SaveDataBinder();
 			System.IO.FileStream file = System.IO.File.Open (Application.persistentDataPath + "/test.dat", System.IO.FileMode.Open);
-			Data data = (Data)bf.Deserialize(file);
-			file.Close();
+			Data data;
+			try
+			{
+				data = (Data)bf.Deserialize(file);
+			}
+			finally
+			{
+				file.Close();
+			}
 			
 			conversations = data.conversations;
 			membersCalled = data.membersCalled;

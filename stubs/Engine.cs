@@ -46,7 +46,12 @@ namespace UnityEngine
 	{
 		public void StartCoroutine(IEnumerator routine)
 		{
-			Engine.StartRoutine(routine);
+			Engine.StartRoutine(this, routine);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Engine.StopRoutines(this);
 		}
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
@@ -183,6 +188,7 @@ namespace UnityEngine
 
 		class Routine
 		{
+			public MonoBehaviour Owner;
 			public IEnumerator Body;
 			public long Frame;
 			public double Due;
@@ -196,7 +202,7 @@ namespace UnityEngine
 			public double Rate;
 		}
 
-		/// <summary>Drops the old scene, makes the new one's components in the table's order, wires them, then starts each.</summary>
+		/// <summary>Drops the old scene, makes the new one's components in the table's order, wires them, wakes each, then starts each.</summary>
 		public static void LoadScene(string sceneName)
 		{
 			List<SceneEntry> entries;
@@ -224,6 +230,10 @@ namespace UnityEngine
 				{
 					entries[i].Setup(Components[i]);
 				}
+			}
+			foreach (MonoBehaviour component in Components.ToArray())
+			{
+				Call(component, "Awake");
 			}
 			foreach (MonoBehaviour component in Components.ToArray())
 			{
@@ -306,9 +316,14 @@ namespace UnityEngine
 			pendingScene = name;
 		}
 
-		internal static void StartRoutine(IEnumerator body)
+		internal static void StartRoutine(MonoBehaviour owner, IEnumerator body)
 		{
-			Advance(new Routine { Body = body });
+			Advance(new Routine { Owner = owner, Body = body });
+		}
+
+		internal static void StopRoutines(MonoBehaviour owner)
+		{
+			routines.RemoveAll(routine => routine.Owner == owner);
 		}
 
 		static void Advance(Routine routine)

@@ -69,4 +69,22 @@ public class SaveTests
 			Assert.Equal(("Mina", 4), (data.userName, data.hearts));
 		}
 	}
+
+	[Fact]
+	public void AStartWhereTheScheduleRunsBeforeHomeKeepsTheSave()
+	{
+		using (Game game = new Game().FirstRun())
+		{
+			SerializeData before = game.Save();
+			List<SceneEntry> home = Engine.Scenes["Home"];
+			SceneEntry schedule = home.Find(entry => entry.Type == typeof(ScheduleConversations));
+			home.Remove(schedule);
+			home.Insert(0, schedule);
+			Engine.LoadScene("Home");
+
+			SerializeData after = game.Save();
+			Assert.Equal(("Mina", true, true), (after.userName, after.popUpsShown, after.introMessagesShown));
+			Assert.Equal(before.messageTimes, after.messageTimes);
+		}
+	}
 }
