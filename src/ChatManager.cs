@@ -28,7 +28,6 @@ public class ChatManager : MonoBehaviour
 	
 	void Start()
 	{
-		serializeData.Load();
 		fromContacts = ContactsManager.comingFromContacts;
 		
 		// From contacts the user speaks first; from the list step 0 is the member's opening line.
