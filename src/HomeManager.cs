@@ -227,8 +227,7 @@ public class HomeManager : MonoBehaviour {
                 // Slots already unlocked early are skipped, so the shop never offers the same
                 // member twice.
                 if (!(serializeData.usedConversations.Contains(serializeData.convos[i]))) {
-                    String nextMem = serializeData.convos[i];
-                    memberOrder.Add(nextMem);
+                    memberOrder.Add(serializeData.convos[i]);
                     newTimes.Add(mt);
                 }
             }

@@ -26,8 +26,6 @@ public class MessageManager : MonoBehaviour {
 	
 	//Conversation lists
 	
-	private int k;
-	
 	//hoseoks convo!
 	static List<string> hoseokListOne = new List<string>{"haii " + username + " •^•"};
 	
@@ -337,8 +335,6 @@ public class MessageManager : MonoBehaviour {
 	public GameObject  noNewMessages;
 	public Text timePeriodEnded;
 
-	private int y;
-
 	public void Start(){
 	
 		//Scroll view set-up
@@ -513,8 +509,7 @@ public class MessageManager : MonoBehaviour {
 			
 			//demo member
 			var demoMem = (Text)Convert.ChangeType(panel[1], typeof(Text));
-			int panelCount = convo[0].Count;
-			demoMem.text = serializeData.memberNames[tempMember] + " (" + panelCount +")";
+			demoMem.text = serializeData.memberNames[tempMember] + " (" + convo[0].Count +")";
 			
 			
 			//demo text
@@ -621,7 +616,6 @@ public class MessageManager : MonoBehaviour {
 		var panel = panelValues[buttonObj];
 		
 		//convert list vals into disc vals
-		var memberText = (Text)Convert.ChangeType(panel[1], typeof(Text));
 		MessageManager.currentMember = (string)Convert.ChangeType(panel[4], typeof(string));
 		string convoKey = (string)Convert.ChangeType(panel[3], typeof(string));
 		MessageManager.currentConvo = conversations[convoKey];

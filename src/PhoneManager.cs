@@ -23,7 +23,6 @@ public class PhoneManager : MonoBehaviour
 	
 	IEnumerator AnswerPhone()
 	{
-		AudioClip audioClip = Resources.Load<AudioClip>("calling");
 		dialing.Play();
 		yield return new WaitForSeconds(5.5f);
 		dialing.Stop();

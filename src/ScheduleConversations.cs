@@ -16,18 +16,12 @@ public class ScheduleConversations : MonoBehaviour
 			serializeData.appInstallTime = now;
 			// Offsets from install: 15 min, 90 min, then 3, 4, 5 and 6 h. For an install at 12:00
 			// that gives 12:15, 13:30, 15:00, 16:00, 17:00 and 18:00.
-			DateTime countDown = now.AddMinutes(15);
-			serializeData.messageTimes.Add(countDown);
-			DateTime countDown1 = now.AddMinutes(90);
-			serializeData.messageTimes.Add(countDown1);
-			DateTime countDown2 = now.AddHours(3);
-			serializeData.messageTimes.Add(countDown2);
-			DateTime countDown3 = now.AddHours(4);
-			serializeData.messageTimes.Add(countDown3);
-			DateTime countDown4 = now.AddHours(5);
-			serializeData.messageTimes.Add(countDown4);
-			DateTime countDown5 = now.AddHours(6);
-			serializeData.messageTimes.Add(countDown5);
+			serializeData.messageTimes.Add(now.AddMinutes(15));
+			serializeData.messageTimes.Add(now.AddMinutes(90));
+			serializeData.messageTimes.Add(now.AddHours(3));
+			serializeData.messageTimes.Add(now.AddHours(4));
+			serializeData.messageTimes.Add(now.AddHours(5));
+			serializeData.messageTimes.Add(now.AddHours(6));
 			
 			// Serialize Class plus all the above data
 			serializeData.Save();
