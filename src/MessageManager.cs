@@ -503,18 +503,18 @@ public class MessageManager : MonoBehaviour {
 			}
 			
 			//set first part of panel to be demo photo
-			var photo = (Image)Convert.ChangeType(panel[0], typeof(Image));
+			var photo = (Image)panel[0];
 			photo.sprite = Resources.Load<Sprite>(serializeData.profilePhotos[tempMember] + "Circle");
 			
 			
 			//demo member
-			var demoMem = (Text)Convert.ChangeType(panel[1], typeof(Text));
+			var demoMem = (Text)panel[1];
 			demoMem.text = serializeData.memberNames[tempMember] + " (" + convo[0].Count +")";
 			
 			
 			//demo text
 			string demoText = convo[0][convo[0].Count - 1];	
-			var demoTextPanel = (Text)Convert.ChangeType(panel[2],typeof(Text));
+			var demoTextPanel = (Text)panel[2];
 			
 			demoText = demoText.Replace("secretMessage", serializeData.userName.ToLower());
 			demoText = demoText.Replace("foobar", serializeData.bias.ToLower());
@@ -616,8 +616,8 @@ public class MessageManager : MonoBehaviour {
 		var panel = panelValues[buttonObj];
 		
 		//convert list vals into disc vals
-		MessageManager.currentMember = (string)Convert.ChangeType(panel[4], typeof(string));
-		string convoKey = (string)Convert.ChangeType(panel[3], typeof(string));
+		MessageManager.currentMember = (string)panel[4];
+		string convoKey = (string)panel[3];
 		MessageManager.currentConvo = conversations[convoKey];
 		
 		//Since the conversation has been seen, it shouldnt come back to the top row when a new convo has been sent
