@@ -120,7 +120,7 @@ public class ChatManager : MonoBehaviour
 	/// </summary>
 	string Fill(string line)
 	{
-		line = line.Replace("secretMessage", serializeData.userName.ToLower());
-		return line.Replace("foobar", serializeData.bias.ToLower());
+		line = line.Replace(MessageManager.username, serializeData.userName.ToLower());
+		return line.Replace(MessageManager.bias, serializeData.bias.ToLower());
 	}
 }

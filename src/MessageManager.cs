@@ -516,8 +516,8 @@ public class MessageManager : MonoBehaviour {
 			string demoText = convo[0][convo[0].Count - 1];	
 			var demoTextPanel = (Text)panel[2];
 			
-			demoText = demoText.Replace("secretMessage", serializeData.userName.ToLower());
-			demoText = demoText.Replace("foobar", serializeData.bias.ToLower());
+			demoText = demoText.Replace(username, serializeData.userName.ToLower());
+			demoText = demoText.Replace(bias, serializeData.bias.ToLower());
 			
 
 			//only show 3 lines of message
